@@ -11,7 +11,7 @@ public class BikeStuckHandler : MonoBehaviour {
 	/// </summary>
 	public static bool checkIt = true;
 
-	Transform CurrentPosition;
+	Vector3 CurrentPosition;
 
 	// Use this for initialization
 	void Start () {
@@ -25,7 +25,7 @@ public class BikeStuckHandler : MonoBehaviour {
 
 	public void checkStuck(){
 		if (checkIt) {
-			CurrentPosition = transform;
+			CurrentPosition = transform.position;
 			StartCoroutine (checkStuckStatus ());
 		}
 	}
@@ -35,7 +35,7 @@ public class BikeStuckHandler : MonoBehaviour {
 		yield return new WaitForSeconds (10);
 		checkIt = true;
 	
-		if (!(Vector3.Distance (CurrentPosition.position, this.transform.position) < 1.0f) && Vector3.Distance (CurrentPosition.position, this.transform.position) > -1.0f) {
+		if (Vector3.Distance (CurrentPosition, this.transform.position) < 1.0f) {
 			// The static _bike flag picks which event fires.
 			if (VehicleManagerController._bike) {
 				if (StuckEventSpiderBike != null) {

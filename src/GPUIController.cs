@@ -103,6 +103,10 @@ public class GPUIController : MonoBehaviour {
 
             ManageTimerBar(TimerUtility.SecToMin(numSecDeal));
         }
+        if (fuelStart)
+        {
+            ManageFuelBar();
+        }
      
     }
 

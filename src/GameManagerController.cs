@@ -51,6 +51,7 @@ public class GameManagerController : MonoBehaviour {
 	public void LoadingComplete(){
 		SoundDelegate.Instance.GamePlayNormalSound.Invoke (true);
 		GameDelegates.Instance.ShowLoadingScreen.Invoke (false);
+		GameDelegates.Instance.ShowObjectiveDialog (currentLevelGO.GetComponent<LevelModel> ().levelText);
 	}
 
 }

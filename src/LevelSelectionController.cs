@@ -233,8 +233,8 @@ public class LevelSelectionController : MonoBehaviour
     public void PlayWatchVedioLevel()
     {
         PlayerPrefs.SetInt("CurrentLevel", LevelNo);
-        // Unlike SelectButtonClicked, this path loads the "Level1" scene synchronously.
-        SceneManager.LoadScene("Level1");
+        // Unlike SelectButtonClicked, this path loads the GamePlay scene synchronously.
+        SceneManager.LoadScene("GamePlay");
     }
 
     public void unlockLevelsInapp()
