@@ -51,7 +51,7 @@ public class GameManagerController : MonoBehaviour {
 	public void LoadingComplete(){
 		SoundDelegate.Instance.GamePlayNormalSound.Invoke (true);
 		GameDelegates.Instance.ShowLoadingScreen.Invoke (false);
-		GameDelegates.Instance.ShowObjectiveDialog (currentLevelGO.GetComponent<LevelModel> ().levelText);
+		GameDelegates.Instance.ShowObjectiveDialog.Invoke (currentLevelGO.GetComponent<LevelModel> ().levelText);
 	}
 
 }
