@@ -102,14 +102,7 @@ public static class Program
     static void Press(string typeName, string memberName, string arg)
     {
         Type type = FindType(typeName);
-        Component target = null;
-        foreach (GameObject go in EngineHost.Objects)
-        {
-            if (target == null && type != null && go.activeInHierarchy)
-            {
-                target = go.GetComponent(type);
-            }
-        }
+        object target = type == null ? null : typeof(UnityEngine.Object).GetMethod("FindObjectOfType").MakeGenericMethod(type).Invoke(null, null);
         if (target == null)
         {
             Console.WriteLine("no active " + typeName);
