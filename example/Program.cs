@@ -98,7 +98,7 @@ public static class Program
         trigger.SendMessage("OnTriggerEnter", collider);
     }
 
-    /// <summary>Presses the button wired to the member on the first active component of the type.</summary>
+    /// <summary>Presses the button wired to the member on the first active component of the type; a number, bool or string field is set to arg, as the Inspector or an input would.</summary>
     static void Press(string typeName, string memberName, string arg)
     {
         Type type = FindType(typeName);
@@ -111,6 +111,11 @@ public static class Program
         MethodInfo method = type.GetMethod(memberName, BindingFlags.Instance | BindingFlags.Public);
         object host = target;
         FieldInfo field = type.GetField(memberName, BindingFlags.Instance | BindingFlags.Public);
+        if (method == null && field != null && (field.FieldType.IsPrimitive || field.FieldType == typeof(string)))
+        {
+            field.SetValue(target, Parse(arg, field.FieldType));
+            return;
+        }
         if (method == null && field != null && field.GetValue(target) != null)
         {
             host = field.GetValue(target);

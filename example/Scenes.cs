@@ -139,6 +139,10 @@ public static class Scenes
         new GameObject("VehicleDelegates").AddComponent<VehicleDelegates>();
         Fill(new GameObject("SoundDelegate").AddComponent<SoundDelegate>());
 
+        // Before GPUIController: its Start logs the level that LevelController's Start reads.
+        GameObject levelRoot = new GameObject("LevelController");
+        LevelController level = levelRoot.AddComponent<LevelController>();
+
         GameObject hud = new GameObject("GPUIController");
         GPUIController ui = hud.AddComponent<GPUIController>();
         ui.watchVideoButton = Child("Respawn", hud.transform);
@@ -154,8 +158,6 @@ public static class Scenes
             ui.gameControls, ui.gameControlsSqaudBike, ui.timer, ui.fuelBar, ui.damageBar, ui.dangerBar_Deactive, ui.dangerBar_Active, ui.coinBar,
             ui.dangerImageScreen, ui.watchVideoPanel, ui.noAdAvailablePanel, ui.unlockAllGamePanel);
 
-        GameObject levelRoot = new GameObject("LevelController");
-        LevelController level = levelRoot.AddComponent<LevelController>();
         ui.LevelControllerHandler = level;
         for (int n = 1; n <= 15; n++)
         {

@@ -298,7 +298,6 @@ public class GPUIController : MonoBehaviour {
         // WaitForSeconds uses scaled time, so this 3 second delay stretches if time is slowed.
         yield return new WaitForSeconds(3);
         gameControls.SetActive(true);
-        SceneManager.LoadScene("GamePlay");
     }
 
     public  void ShowLevelFailDialog()

@@ -178,8 +178,8 @@ public class LevelController : MonoBehaviour
 		}
 		this.currentPoint++;
 		// The level succeeds only after the last drop-off. For example, with numOfCustomer 3, the
-		// third arrival takes currentPoint from 2 to 3 and ends the level. Earlier arrivals only
-		// advance the index.
+		// third arrival takes currentPoint from 2 to 3 and ends the level. Earlier arrivals show the
+		// pickup point of the advanced index, as InitLevel does.
 		if (this.currentPoint == this.currentLevelModel.numOfCustomer)
 		{
 			this.levelDropingPoints.SetActive(false);
@@ -189,6 +189,16 @@ public class LevelController : MonoBehaviour
 			GameDelegates.Instance.StopTimerAnim();
 			this.FadeInFadeOut_Effect();
 			VehicleDelegates.Instance.HideBikeCustomers();
+		}
+		else
+		{
+			this.levelDropingPoints.SetActive(false);
+			VehicleDelegates.Instance.HideBikeCustomers();
+			this.levelPickingPoints.SetActive(true);
+			for (int i = 0; i < this.levelPickingPoints.transform.childCount; i++)
+			{
+				this.levelPickingPoints.transform.GetChild(i).gameObject.SetActive(i == this.currentPoint);
+			}
 		}
 	}
 

@@ -58,6 +58,7 @@ public class GamePlayTests : Play
     public void G1_Level_start()
     {
         Level(3, "MyCoins", 40);
+        Assert.Contains("LevelNumberStarted:3", Log);
         Assert.False(ui.loadingScreenDialog.activeSelf);
         Assert.True(On("Level_3") && On("Track_3") && On("Pickup_1"));
         Assert.False(On("Level_1") || On("Track_1") || On("Pickup_2") || On("DropPoints"));
@@ -98,7 +99,7 @@ public class GamePlayTests : Play
     }
 
     [Fact]
-    public void G3_Customer_reached_reloads_GamePlay_3_s_later()
+    public void G3_Customer_reached_shows_the_drop_point_and_the_level_goes_on()
     {
         Playing(3);
         LevelController level = LevelController._instance;
@@ -108,12 +109,11 @@ public class GamePlayTests : Play
         Assert.True(On("Drop_1"));
         Assert.False(On("Drop_2"));
         Assert.True(vm.bikeCustomers.activeSelf && vm.otherVehicle.activeSelf);
-        Do("wait 2.9");
+        Assert.False(ui.gameControls.activeSelf);
+        Do("wait 5");
         Assert.Same(level, LevelController._instance);
-        Do("wait 0.2");
-        Assert.NotSame(level, LevelController._instance);
-        Assert.True(On("Pickup_1"));
-        Assert.False(On("DropPoints"));
+        Assert.True(ui.gameControls.activeSelf);
+        Assert.True(On("Drop_1") && vm.bikeCustomers.activeSelf);
     }
 
     [Fact]
@@ -123,7 +123,9 @@ public class GamePlayTests : Play
         Do("enter Pickup_1", "enter Drop_1");
         Assert.False(ui.levelCompleteDialog.activeSelf);
         Assert.Equal(10, Pref("MyCoins"));
-        Do("LevelDelegates.CustomerInTaxi");
+        Assert.True(On("Pickup_2"));
+        Assert.False(On("Pickup_1") || On("DropPoints") || vm.bikeCustomers.activeSelf);
+        Do("enter Pickup_2");
         Assert.True(On("Drop_2"));
         Do("enter Drop_2");
         Assert.True(ui.levelCompleteDialog.activeSelf && ui.rateUsDialog.activeSelf);
@@ -517,12 +519,9 @@ public class GamePlayTests : Play
     {
         Level(3);
         MotorCycleTilter tilter = Find<MotorCycleTilter>();
-        tilter.steer = 1;
-        tilter.rigidVelocityMagnitude = 100;
-        Do("wait 3");
+        Do("MotorCycleTilter.steer 1", "MotorCycleTilter.rigidVelocityMagnitude 100", "wait 3");
         Assert.Equal(45f, tilter.mainBody.localRotation.eulerAngles.x, 1);
-        tilter.rigidVelocityMagnitude = 18.5185f;
-        Do("wait 3");
+        Do("MotorCycleTilter.rigidVelocityMagnitude 18.5185", "wait 3");
         Assert.Equal(22.5f, tilter.mainBody.localRotation.eulerAngles.x, 1);
     }
 }
