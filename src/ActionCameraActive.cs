@@ -27,10 +27,10 @@ public class ActionCameraActive : MonoBehaviour {
             {
                 Debug.Log("NULL");
             }
+			// box collider enable false
+			this.gameObject.GetComponent<BoxCollider> ().enabled = false;
+			StartCoroutine (actionCamOff (tempCam));
 		}
-		// box collider enable false
-		this.gameObject.GetComponent<BoxCollider> ().enabled = false;
-		StartCoroutine (actionCamOff (tempCam));
 
 	}
 

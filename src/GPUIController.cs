@@ -245,9 +245,9 @@ public class GPUIController : MonoBehaviour {
 
     public  void ShowCompleteDialog()
     {
-        // Only the rateUs key, which RateUsClicked sets, keeps this prompt from showing on
-        // completion.
-        if (PlayerPrefs.GetInt("rateUs", 0) == 0)
+        // The rateUs key, which RateUsClicked sets, and the RateNever key, which RateNeverClicked
+        // sets, keep this prompt from showing on completion.
+        if (PlayerPrefs.GetInt("rateUs", 0) == 0 && PlayerPrefs.GetInt("RateNever", 0) == 0)
         {
             rateUsDialog.SetActive(true);
         }
@@ -549,15 +549,23 @@ public class GPUIController : MonoBehaviour {
     }
 
     /// <summary>
-    /// The flag lets this reward apply at most once. Nothing in this class resets it.
+    /// The reward applies once for each watch-video tap: WatchVideoForFuel sets the flag and the
+    /// reward clears it.
     /// </summary>
     public void FuelVideoReward()
     {
-        if (!isFuelVideo)
+        if (isFuelVideo)
         {
-            isFuelVideo = true;
+            isFuelVideo = false;
             levelFailDialog.SetActive(false);
-            gameControls.SetActive(true);
+            if (VehicleManagerController._bike)
+            {
+                gameControls.SetActive(true);
+            }
+            else
+            {
+                gameControlsSqaudBike.SetActive(true);
+            }
             // Grants a fresh 15 second fuel budget with a full bar.
             showFuelBar(15);
             initFuelBar();
@@ -569,10 +577,18 @@ public class GPUIController : MonoBehaviour {
 
     public void TimeVideoReward()
     {
-        if (!isTimeVideo)
+        if (isTimeVideo)
         {
-            isTimeVideo = true;
+            isTimeVideo = false;
             levelFailDialog.SetActive(false);
+            if (VehicleManagerController._bike)
+            {
+                gameControls.SetActive(true);
+            }
+            else
+            {
+                gameControlsSqaudBike.SetActive(true);
+            }
             // Grants 15 more seconds and restarts the countdown.
             showTimerBar(15);
             initTimer();

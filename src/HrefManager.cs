@@ -5,7 +5,7 @@ using UnityEngine.UI.Extensions;
 public class HrefManager : MonoBehaviour
 {
     public List<HyperLinkDetails> hyperLinkDetails = new List<HyperLinkDetails>();
-    void Start()
+    void OnEnable()
     {
         // A TextPic must be on the same object.
         this.gameObject.GetComponent<TextPic>().onHrefClick.AddListener(OnHrefClick);

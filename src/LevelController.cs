@@ -235,10 +235,6 @@ public class LevelController : MonoBehaviour
 				GameDelegates.Instance.StopTimerAnim();
 			}
 		}
-		else if (timeType == "fuel")
-		{
-			GameDelegates.Instance.ShowFuelEndedScreen();
-		}
 		else if (timeType == "caught")
 		{
 			GameDelegates.Instance.ShowLevelSuccessDialog();

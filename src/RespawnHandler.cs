@@ -61,21 +61,25 @@ public class RespawnHandler : MonoBehaviour
         bike.gameObject.transform.rotation = currentSpawnPoint.transform.rotation;
         bike.SetActive(false);
 
-        // VehicleManagerController._bike decides which of the two control panels is hidden.
-        if (VehicleManagerController._bike)
+        // Only the player's Bike fails the level; a Traffic object is just brought back.
+        if (bike.tag == "Bike")
         {
+            // VehicleManagerController._bike decides which of the two control panels is hidden.
+            if (VehicleManagerController._bike)
+            {
             
                 gameControls.SetActive(false);
-        }
-        else
-        {
+            }
+            else
+            {
             
                 gameControlsSqaudBike.SetActive(false);
-        }
+            }
 
      
 
-        GPUIController._instance.ShowLevelFailDialog();
+            GPUIController._instance.ShowLevelFailDialog();
+        }
         
           
         

@@ -299,13 +299,14 @@ public class GamePlayTests : Play
     public void G10_Video_rewards_after_failing()
     {
         Playing(3);
-        Do("LevelDelegates.TimerOver fuel", "wait 2.1", "GPUIController.FuelVideoReward");
+        Do("LevelDelegates.TimerOver fuel", "wait 2.1", "GPUIController.WatchVideoForFuel", "GPUIController.FuelVideoReward");
         Assert.False(ui.levelFailDialog.activeSelf);
-        Assert.True(ui.gameControls.activeSelf && ui.fuelBar.activeSelf);
+        Assert.True(ui.gameControlsSqaudBike.activeSelf && ui.fuelBar.activeSelf);
         Assert.Equal(1f, Fill(ui.fuelBar));
         Assert.Equal(1f, Time.timeScale);
-        Do("LevelDelegates.TimerOver time", "wait 2.1", "GPUIController.TimeVideoReward", "wait 0.1");
+        Do("LevelDelegates.TimerOver time", "wait 2.1", "GPUIController.WatchVideoForTime", "GPUIController.TimeVideoReward", "wait 0.1");
         Assert.False(ui.levelFailDialog.activeSelf);
+        Assert.True(ui.gameControlsSqaudBike.activeSelf);
         Assert.Equal("00 : 14", Text(ui.timer));
         Do("LevelDelegates.TimerOver fuel", "wait 2.1", "GPUIController.FuelVideoReward", "GPUIController.TimeVideoReward");
         Assert.True(ui.levelFailDialog.activeSelf);
@@ -387,11 +388,14 @@ public class GamePlayTests : Play
         Level(3);
         bike.transform.position = new Vector3(5, 5, 5);
         GameObject car = new GameObject("Car") { tag = "Traffic" };
-        Do("enter RespawnZone");
         GameObject.Find("RespawnZone").SendMessage("OnCollisionEnter", new Collision(car));
-        Assert.False(bike.activeSelf || car.activeSelf);
-        Assert.Equal(new Vector3(200, 0, 0), bike.transform.position);
+        Assert.False(car.activeSelf);
         Assert.Equal(new Vector3(200, 0, 0), car.transform.position);
+        Assert.True(ui.gameControlsSqaudBike.activeSelf);
+        Assert.False(ui.levelFailDialog.activeSelf);
+        Do("enter RespawnZone");
+        Assert.False(bike.activeSelf);
+        Assert.Equal(new Vector3(200, 0, 0), bike.transform.position);
         Assert.False(ui.gameControlsSqaudBike.activeSelf);
         Assert.True(ui.levelFailDialog.activeSelf);
         Do("GPUIController.ResumeGame", "wait 0.9");
@@ -459,6 +463,9 @@ public class GamePlayTests : Play
         Level(3);
         Camera cam = GameObject.FindGameObjectWithTag("actionCamera").GetComponent<Camera>();
         BoxCollider box = GameObject.Find("ActionCameraTrigger").GetComponent<BoxCollider>();
+        Do("enter ActionCameraTrigger Traffic", "wait 1.1");
+        Assert.True(box.enabled);
+        Assert.Equal(1f, Time.timeScale);
         Do("enter ActionCameraTrigger");
         Assert.True(cam.enabled);
         Assert.False(box.enabled);

@@ -187,6 +187,8 @@ public class MenuTests : Play
         Do("TextPic.onHrefClick nowhere");
         Assert.Contains("Click on the nowhere", Log);
         Assert.Equal(1, Count("Application.OpenURL"));
+        Do(MM + "CloseAboutUs", MM + "AboutUsButtonClicked", "TextPic.onHrefClick website");
+        Assert.Equal(2, Count("Application.OpenURL"));
     }
 
     [Fact]
