@@ -136,8 +136,7 @@ public class LevelController : MonoBehaviour
 
 	private void FadeInFadeOut_Effect()
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.levelLoadFadeObj);
-		gameObject.GetComponent<LevelLoadFade>().FadeAndLoadLevel2(Color.black, 1f, true);
+		UnityEngine.Object.Instantiate(this.levelLoadFadeObj).GetComponent<LevelLoadFade>().FadeAndLoadLevel2(Color.black, 1f, true);
 	}
 
 	public void userReachedCustomer()
