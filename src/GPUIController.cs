@@ -317,9 +317,6 @@ public class GPUIController : MonoBehaviour {
         {
             SoundDelegate.Instance.StopBikeSounds();
         }
-        GameObject fuelAd = levelFailDialog.transform.GetChild(5).gameObject;
-        GameObject timeAd = levelFailDialog.transform.GetChild(6).gameObject;
-        
 
         if (levelFailType == "fuel")
         {
